@@ -514,7 +514,7 @@ public class Shooting : MonoBehaviour {
 		return new Vector3(vector.x, vector.y, vector.z);
 	}
 	
-	private void explodeBomb(Vector3 position) {
+	public void explodeBomb(Vector3 position) {
 	    string t;
 	    // Only the team opposite this shooter's tag is checked, within 3 units of the impact.
 	    if (tag == "Swat") t = "Terrorist"; else t = "Swat";

@@ -86,6 +86,8 @@ public class bulletCollider : MonoBehaviour {
 						GetComponent<bullet>().bulletOwner.GetComponent<controller>().killQue3++;
 
 						other.transform.root.GetComponent<Info>().deaths++;
+						if (GetComponent<bullet>().bulletOwner.tag == "Swat") GameObject.Find("Main Camera").GetComponent<camera>().swat++;
+						else GameObject.Find("Main Camera").GetComponent<camera>().terrorists++;
 					} else {
 				 		GetComponent<bullet>().bulletOwner.GetComponent<Info>().points = GetComponent<bullet>().bulletOwner.GetComponent<Info>().points + strenght;						
 					}
