@@ -40,6 +40,9 @@ public static class Scenes
 
     static void Collider(GameObject go, float radius) { Add<CapsuleCollider>(go, c => c.radius = radius); }
 
+    // Bullets and shells are triggers on the Ignore Raycast layer: shots pass through them.
+    static void Projectile(GameObject go, float radius) { go.layer = 2; Collider(go, radius); }
+
     static Dictionary<int, string> AnimatorTable()
     {
         Dictionary<int, string> table = new Dictionary<int, string>();
@@ -103,12 +106,12 @@ public static class Scenes
             Add<Renderer>(Make("Flash", gun, 0, 0, 0.3f));
             Add<Renderer>(Make("FlashBack", gun, 0, 0, 0.3f));
             GameObject bulletObj = Make("bullet", gun, 0.1f, 0, 0);
-            Collider(bulletObj, 0.1f);
+            Projectile(bulletObj, 0.1f);
             Add<bullet>(bulletObj, b => { b.clipSize = g.clip; b.bulletInClip = g.clip; b.fireRate = g.rate; b.strenght = g.strength; b.efficientDistance = g.distance; });
             Add<bulletCollider>(bulletObj);
             Add<AudioSource>(bulletObj);
             GameObject shell = Make("bulletShell", gun, 0.1f, 0, 0);
-            Collider(shell, 0.05f);
+            Projectile(shell, 0.05f);
             Add<bulletShell>(shell);
             Add<AudioSource>(shell);
             foreach (GameObject part in new[] { bulletObj, shell })
@@ -190,7 +193,7 @@ public static class Scenes
             GameObject b = Make(side.Item1, chopper.transform, side.Item2, -1, 1);
             Add<bulletCopter>(b);
             Add<bulletColliderCopter>(b);
-            Collider(b, 1.7f);
+            Projectile(b, 1.7f);
         }
         Add<AudioSource>(Make("Shot", chopper.transform, 0, 0, 0));
         Add<AudioSource>(Make("Hit", chopper.transform, 0, 0, 0));

@@ -41,7 +41,7 @@ public class MenuTests : Play
     {
         Do("wait 30", "tap 200 400", "wait 2");
         Assert.Equal(1, PlayerPrefs.GetInt("weaponIndex"));
-        Transform weapon = Weapon();
+        Transform weapon = Weapon("MySoldier");
         Assert.NotNull(weapon.FindChild("MG4").FindChild("MG4").GetComponent<MeshRenderer>());
         Assert.Null(weapon.FindChild("M16").FindChild("Clip").GetComponent<MeshRenderer>());
         Assert.Null(weapon.FindChild("Uzi").FindChild("Uzi").GetComponent<MeshRenderer>());
@@ -74,13 +74,5 @@ public class MenuTests : Play
     {
         Do("key Escape");
         Assert.True(Engine.QuitRequested);
-    }
-
-    static Transform Weapon()
-    {
-        Transform t = GameObject.Find("MySoldier").transform;
-        foreach (string bone in new[] { "Hips", "Spine", "Spine1", "Spine2", "RightShoulder", "RightArm", "RightForeArm", "RightHand", "RightInHandThumb", "RightHandThumb1", "RightHandThumb2_End", "weapon" })
-            t = t.FindChild(bone);
-        return t;
     }
 }

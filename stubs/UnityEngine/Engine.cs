@@ -95,6 +95,12 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.Log(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " in " + b.GetType().Name + "." + message + " of " + b.name); }
         }
 
+        internal static void SendMessage(GameObject go, string message, params object[] args)
+        {
+            foreach (Component c in go.components.ToArray())
+                if (c is MonoBehaviour && ((MonoBehaviour)c).started) Send((MonoBehaviour)c, message, args);
+        }
+
         internal static IEnumerable<Collider> Colliders()
         {
             foreach (GameObject go in objects)
@@ -131,10 +137,8 @@ namespace UnityEngine
             touching = now;
             foreach ((Collider a, Collider b) in began)
             {
-                foreach (Component c in a.gameObject.components.ToArray())
-                    if (c is MonoBehaviour && ((MonoBehaviour)c).started) Send((MonoBehaviour)c, "OnTriggerEnter", b);
-                foreach (Component c in b.gameObject.components.ToArray())
-                    if (c is MonoBehaviour && ((MonoBehaviour)c).started) Send((MonoBehaviour)c, "OnTriggerEnter", a);
+                SendMessage(a.gameObject, "OnTriggerEnter", b);
+                SendMessage(b.gameObject, "OnTriggerEnter", a);
             }
         }
 
@@ -203,7 +207,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject original, Transform parent, Dictionary<Object, Object> map)
         {
-            GameObject go = new GameObject(original.name) { tag = original.tag };
+            GameObject go = new GameObject(original.name) { tag = original.tag, layer = original.layer };
             map[original] = go;
             map[original.transform] = go.transform;
             go.transform.localPosition = original.transform.localPosition;

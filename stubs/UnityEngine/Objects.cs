@@ -48,6 +48,8 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool keep;
         public string tag = "Untagged";
+        /// <summary>Layer 2, "Ignore Raycast", is passed over by Physics.Raycast.</summary>
+        public int layer;
         public override string name { get; set; }
         public Transform transform { get; private set; }
 

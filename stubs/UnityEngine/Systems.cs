@@ -120,7 +120,10 @@ namespace UnityEngine
     {
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, float.PositiveInfinity); }
 
-        /// <summary>The nearest enabled collider along the ray within the distance, leaving out those the ray starts inside.</summary>
+        /// <summary>
+        /// The nearest enabled collider along the ray within the distance, leaving out those the ray
+        /// starts inside and those on the Ignore Raycast layer.
+        /// </summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
         {
             hitInfo = new RaycastHit();
@@ -130,6 +133,7 @@ namespace UnityEngine
             bool found = false;
             foreach (Collider c in Engine.Colliders())
             {
+                if (c.gameObject.layer == 2) continue;
                 Vector3 oc = origin - c.transform.position;
                 float cc = Vector3.Dot(oc, oc) - c.radius * c.radius;
                 if (cc <= 0) continue;
