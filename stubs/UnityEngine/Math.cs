@@ -187,8 +187,8 @@ namespace UnityEngine
         public static void InitState(int seed) { rng = new System.Random(seed); }
         /// <summary>Float range: both ends included.</summary>
         public static float Range(float min, float max) { return min + (float)(rng.Next(0, 16777217) / 16777216.0 * (max - min)); }
-        /// <summary>Int range: max excluded.</summary>
-        public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+        /// <summary>Int range: max excluded (with min above max, min included and max excluded).</summary>
+        public static int Range(int min, int max) { return max == min ? min : max > min ? rng.Next(min, max) : rng.Next(max + 1, min + 1); }
     }
 
     public struct Color
