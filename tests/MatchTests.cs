@@ -226,4 +226,13 @@ public class MatchTests : Play
         Do("key F 2", "wait 2");
         Assert.Equal(0f, mio.GetComponent<Health>().health, 1);
     }
+
+    [Fact]
+    public void RecoilLiftsThePlayersAimWithTheMachineGuns()
+    {
+        StartMatch(("weaponIndex", 1));
+        StillBots();
+        Do("wait 60", "key F 2");
+        Assert.Equal(359.9f, Me.transform.rotation.eulerAngles.x, 2);
+    }
 }

@@ -22,25 +22,15 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
 
-        /// <summary>Copies the whole hierarchy of a game object, or of a component's game object.</summary>
-        public static Object Instantiate(Object original)
-        {
-            GameObject go = original as GameObject ?? ((Component)original).gameObject;
-            GameObject copy = Engine.Copy(go);
-            if (original is GameObject) return copy;
-            return copy.GetComponent(original.GetType());
-        }
+        /// <summary>Copies the whole hierarchy of a game object.</summary>
+        public static Object Instantiate(Object original) { return Engine.Copy((GameObject)original); }
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t)
         {
             if (obj == null) return;
             Engine.ScheduleDestroy(obj, Time.fixedTime + t);
         }
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? ((Component)target).gameObject;
-            go.transform.root.gameObject.keep = true;
-        }
+        public static void DontDestroyOnLoad(Object target) { ((GameObject)target).transform.root.gameObject.keep = true; }
     }
 
     public sealed class GameObject : Object
@@ -61,7 +51,6 @@ namespace UnityEngine
             components.Add(transform);
             Engine.objects.Add(this);
         }
-        public GameObject() : this("New Game Object") { }
         public GameObject gameObject { get { return this; } }
 
         public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(new T()); }
@@ -80,7 +69,6 @@ namespace UnityEngine
         }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
         /// <summary>The first live object of that name, in creation order.</summary>
         public static GameObject Find(string name)
@@ -182,7 +170,6 @@ namespace UnityEngine
             }
         }
         public Transform root { get { Transform t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
         /// <summary>Looks at the direct children only.</summary>
         public Transform FindChild(string name)
         {

@@ -142,7 +142,7 @@ namespace UnityEngine
                 float t = -b - Mathf.Sqrt(disc);
                 if (t < 0 || t > best) continue;
                 best = t; found = true;
-                hitInfo = new RaycastHit { point = origin + d * t, distance = t, collider = c };
+                hitInfo = new RaycastHit { point = origin + d * t, collider = c };
             }
             return found;
         }
