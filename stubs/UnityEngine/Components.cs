@@ -80,7 +80,7 @@ namespace UnityEngine
     {
         public IDictionary<int, string> controller = new Dictionary<int, string>();
         public string state = "aiming";
-        readonly Dictionary<string, int> integers = new Dictionary<string, int>();
+        Dictionary<string, int> integers = new Dictionary<string, int>();
 
         public void SetInteger(string name, int value) { integers[name] = value; }
         public int GetInteger(string name) { int v; integers.TryGetValue(name, out v); return v; }
@@ -96,8 +96,7 @@ namespace UnityEngine
         internal override Component CopyState()
         {
             Animator copy = (Animator)base.CopyState();
-            typeof(Animator).GetField("integers", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .SetValue(copy, new Dictionary<string, int>(integers));
+            copy.integers = new Dictionary<string, int>(integers);
             return copy;
         }
         public static int StringToHash(string name)

@@ -210,9 +210,9 @@ namespace UnityEngine
             GameObject go = new GameObject(original.name) { tag = original.tag, layer = original.layer };
             map[original] = go;
             map[original.transform] = go.transform;
+            go.transform.parent = parent;
             go.transform.localPosition = original.transform.localPosition;
             go.transform.localRotation = original.transform.localRotation;
-            if (parent != null) { typeof(Transform).GetField("parentTransform", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(go.transform, parent); parent.children.Add(go.transform); }
             foreach (Component c in original.components)
             {
                 if (c is Transform || c.destroyed) continue;
