@@ -103,7 +103,6 @@ public class SupportTests : Play
         copter.transform.position = new Vector3(20, 20, 40);
         copter.GetComponent<copter>().nextPosition = copter.transform.position;
         Assert.Contains("texture menu/copter_red at (115", Do("wait 1", "screen"));
-        float[] before = GameObject.FindGameObjectsWithTag("Swat").Select(s => s.GetComponent<Health>().health).ToArray();
         for (int i = 0; i < 600 && GameObject.FindGameObjectsWithTag("Swat").All(s => s.GetComponent<Health>().health == 100); i++)
             Do("wait 1");
         GameObject hit = GameObject.FindGameObjectsWithTag("Swat").First(s => s.GetComponent<Health>().health < 100);

@@ -76,14 +76,7 @@ namespace UnityEngine
             return list;
         }
 
-        static bool Live(Component c) { return !c.destroyed && !c.gameObject.destroyed && !Marked(c); }
-        static bool Marked(Object o)
-        {
-            foreach (KeyValuePair<Object, float> d in destroys)
-                if (d.Value <= Time.fixedTime && (ReferenceEquals(d.Key, o) || (o is Component && ReferenceEquals(d.Key, ((Component)o).gameObject))))
-                    return true;
-            return false;
-        }
+        static bool Live(Component c) { return !c.destroyed && !c.gameObject.destroyed && !c.marked && !c.gameObject.marked; }
 
         /// <summary>Calls a message by name, private or public; an exception is logged and the frame goes on.</summary>
         static void Send(MonoBehaviour b, string message, params object[] args)
@@ -218,6 +211,7 @@ namespace UnityEngine
                 if (c is Transform || c.destroyed) continue;
                 Component copy = c.CopyState();
                 copy.destroyed = false;
+                copy.marked = false;
                 if (copy is MonoBehaviour) ((MonoBehaviour)copy).started = false;
                 go.AddComponent(copy);
                 map[c] = copy;

@@ -9,6 +9,8 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
+        /// <summary>Destroyed in this frame: it gets no further messages, and goes at the end of the frame.</summary>
+        internal bool marked;
         public virtual string name { get; set; }
 
         public static bool operator ==(Object a, Object b)
@@ -28,6 +30,7 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t)
         {
             if (obj == null) return;
+            if (t <= 0) obj.marked = true;
             Engine.ScheduleDestroy(obj, Time.fixedTime + t);
         }
         public static void DontDestroyOnLoad(Object target) { ((GameObject)target).transform.root.gameObject.keep = true; }
