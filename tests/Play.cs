@@ -5,14 +5,20 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>A fresh start of the program with empty preferences, played with the example's typed commands.</summary>
-public abstract class Play
+public abstract class Play : System.IDisposable
 {
+    /// <summary>What the program logged: the scripts' prints, sounds and caught exceptions.</summary>
+    readonly StringWriter log = new StringWriter();
+
     protected Play()
     {
+        System.Console.SetError(log);
         Engine.Reset(Path.Combine(Path.GetTempPath(), "swat-tests-prefs.txt"));
         Scenes.Register();
         Engine.LoadLevel("levels");
     }
+
+    public void Dispose() { Assert.DoesNotContain("Exception", log.ToString()); }
 
     protected static string Do(params string[] commands)
     {

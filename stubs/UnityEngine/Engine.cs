@@ -52,8 +52,10 @@ namespace UnityEngine
         public static void Step()
         {
             Time.fixedTime += Time.deltaTime;
-            foreach (MonoBehaviour b in Behaviours())
-                if (!b.started) { b.started = true; Send(b, "Start"); }
+            // Behaviours made during a Start get their own Start in the same frame.
+            List<MonoBehaviour> fresh;
+            while ((fresh = Behaviours().FindAll(b => !b.started)).Count > 0)
+                foreach (MonoBehaviour b in fresh) { b.started = true; Send(b, "Start"); }
             Physics();
             foreach (MonoBehaviour b in Behaviours())
                 if (b.started) Send(b, "Update");
@@ -112,8 +114,10 @@ namespace UnityEngine
                     if (c is NavMeshAgent) ((NavMeshAgent)c).Step(dt);
                     if (c is Rigidbody) ((Rigidbody)c).Step(dt);
                 }
-            // Triggers: two enabled colliders of different roots that begin to overlap.
+            // Triggers: two enabled colliders of different roots that begin to overlap, at least one
+            // of them with a Rigidbody on its object or a parent.
             List<Collider> all = new List<Collider>(Colliders());
+            List<bool> body = all.ConvertAll(c => HasRigidbody(c.transform));
             List<Vector3> at = all.ConvertAll(c => c.transform.position);
             List<Transform> roots = all.ConvertAll(c => c.transform.root);
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
@@ -121,7 +125,7 @@ namespace UnityEngine
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
-                    if (ReferenceEquals(roots[i], roots[j])) continue;
+                    if (ReferenceEquals(roots[i], roots[j]) || !(body[i] || body[j])) continue;
                     float r = all[i].radius + all[j].radius;
                     if ((at[i] - at[j]).sqrMagnitude >= r * r) continue;
                     now.Add((all[i], all[j]));
@@ -133,6 +137,13 @@ namespace UnityEngine
                 SendMessage(a.gameObject, "OnTriggerEnter", b);
                 SendMessage(b.gameObject, "OnTriggerEnter", a);
             }
+        }
+
+        static bool HasRigidbody(Transform t)
+        {
+            for (; t != null; t = t.parent)
+                if (t.GetComponent<Rigidbody>() != null) return true;
+            return false;
         }
 
         static void RunCoroutines()
