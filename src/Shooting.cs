@@ -326,7 +326,7 @@ public class Shooting : MonoBehaviour {
 	    resetBulletPossition();
 	    // The flash stays on for 0.05 s, and the bullet's sound plays only when it goes off.
 	    StartCoroutine(ShowMuzzleFlash(myBullet));
-        bulletShell.transform.position = new Vector3(0.03745f, 0.07511f, 0.002466f);
+        bulletShell.transform.localPosition = new Vector3(0.03745f, 0.07511f, 0.002466f);
         // Shell copies are spawned only while the player object is within 5 units of the template
         // shell, and each lives 1 second.
         if (Vector3.Distance(playerObject.transform.position, bulletShell.transform.position) < 5.0f) {
@@ -509,7 +509,7 @@ public class Shooting : MonoBehaviour {
 			else vector = vector * (1.0f / Mathf.Abs(vector.x));
 		} else {
 			if (vector.z > 1.0f) vector = vector / Mathf.Abs(vector.z);
-			else vector = vector / (1.0f / Mathf.Abs(vector.z) );
+			else vector = vector * (1.0f / Mathf.Abs(vector.z));
 		}
 		return new Vector3(vector.x, vector.y, vector.z);
 	}

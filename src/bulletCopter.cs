@@ -7,6 +7,9 @@ public class bulletCopter : MonoBehaviour {
 	void Start() {
 		spark = (GameObject) Object.Instantiate(GameObject.Find("SparksCopter"));
 	}
+	void OnDestroy() {
+		Destroy(spark);
+	}
 	public Vector3 to = Vector3.zero;
 
 	void Update () {

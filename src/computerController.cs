@@ -360,7 +360,7 @@ public class computerController : MonoBehaviour {
         // then replace it.
         foreach (GameObject dog in dogs) {
             print("controlling  dog");
-            if (dog.GetComponent<Dog>().biteToTag != tag && !dog.GetComponent<Dog>().bDie && !dog.GetComponent<Dog>().bLocked) {
+            if (dog.GetComponent<Dog>().biteToTag != oponent && !dog.GetComponent<Dog>().bDie && !dog.GetComponent<Dog>().bLocked) {
                 print("shoot dog");
                 distance = Vector3.Distance(transform.position, dog.transform.position);
                 target = dog.transform.position;

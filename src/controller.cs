@@ -429,7 +429,7 @@ public class controller : MonoBehaviour {
 		}
 		// The 1.5-second cooldown on timedAction keeps repeated OnGUI calls or a held Q from
 		// spending more than one grenade per 1.5 s.
-		if (!bComputer && Input.GetKey (KeyCode.Q) && grenadeCounter > 0 && timedAction + 1.5f < Time.fixedTime) {			
+		if (!bComputer && Input.GetKey (KeyCode.Q) && grenadeCounter > 0 && (asf.nameHash == aiming | asf.nameHash == crouching | asf.nameHash == lying) && timedAction + 1.5f < Time.fixedTime) {			
 			bGrenade = true;
 			//--------------------
 			grenadeCounter = grenadeCounter - 1;
@@ -568,7 +568,7 @@ public class controller : MonoBehaviour {
 		}
 		if (timeToPoint > 0) {
 			timeToPoint = timeToPoint - Time.deltaTime;
-			// mapBombPoint is in mouse coordinates with the origin at bottom-left, so y is flipped
+			// mapBombPoint is in touch coordinates with the origin at bottom-left, so y is flipped
 			// for GUI and the 70-pixel marker is centred on the tap.
 			GUI.DrawTexture (new Rect (mapBombPoint.x - tx (35), Screen.height - mapBombPoint.y - ty (35), tx (70), ty (70)), point);
 		}
@@ -907,14 +907,14 @@ public class controller : MonoBehaviour {
 								mapYsize = 80;
 							}							
 							//
-							float fromX = mapXsize * (Input.mousePosition.x - (Screen.width - tx (250))) / 250;
-							// Mouse y counts from the bottom, and Screen.height - y is the
+							float fromX = mapXsize * (t.position.x - (Screen.width - tx (250))) / tx (250);
+							// Touch y counts from the bottom, and Screen.height - y is the
 							// distance from the top. On level 1, a tap 50 px below the minimap's
 							// top edge gives 80 * 200 / 250 = 64.
-							float fromY = mapYsize * (ty (250) - (Screen.height - Input.mousePosition.y)) / 250;
+							float fromY = mapYsize * (ty (250) - (Screen.height - t.position.y)) / ty (250);
 							print ("************* Bomb position " + (new Vector2(fromX, fromY)));
 							bombPoint = new Vector2(fromX, fromY);
-							mapBombPoint = Input.mousePosition;
+							mapBombPoint = t.position;
 							callToBombPoint (bombPoint);
 						}
 					}
@@ -1074,6 +1074,8 @@ public class controller : MonoBehaviour {
 			// grenade lie
 			if (bGrenade && asf.nameHash == lying) {
 				anim.SetInteger ("Status", 14);			
+				shotPath = (GetComponent<Shooting>().muska.transform.position - GetComponent<Shooting>().cielnik.transform.position + new Vector3(0f, 0.3f, 0f))*100;
+				vecFrom = GetComponent<Shooting>().muska.transform.position;
 				throwGrenade();
 			} else 
 			// fire crounching
@@ -1084,6 +1086,8 @@ public class controller : MonoBehaviour {
 			// grenade crounching
 			if (bGrenade && asf.nameHash == crouching) {
 				anim.SetInteger ("Status", 10);				
+				shotPath = (GetComponent<Shooting>().muska.transform.position - GetComponent<Shooting>().cielnik.transform.position + new Vector3(0f, 0.3f, 0f))*100;
+				vecFrom = GetComponent<Shooting>().muska.transform.position;
 				throwGrenade();
 				}  else 
 			// reload crouching
@@ -1237,7 +1241,7 @@ public class controller : MonoBehaviour {
 							thisColorRight = labelRedRight ();
 						}
 						//draw
-						GUI.DrawTexture (new Rect (Screen.width - tx (350) + tx ((int)corrections.x) + tx (50), Screen.height / 3 + ty (36) * (2 + MC.GetComponent<MatchStart>().swatCount + MC.GetComponent<MatchStart>().terroristCount - k) + ty ((int)corrections.y), tx (300), ty (38)), bg_small);
+						GUI.DrawTexture (new Rect (Screen.width - tx (350) + tx ((int)corrections.x) + tx (50), Screen.height / 3 + ty (36) * (10 - k) + ty ((int)corrections.y), tx (300), ty (38)), bg_small);
 						GUI.Label (new Rect (Screen.width - tx (345) + tx ((int)corrections.x) + tx (50), Screen.height / 3 + ty (36) * (10 - k) + ty ((int)corrections.y), tx (300), ty (40)), (MC.GetComponent<MatchStart>().swatCount + MC.GetComponent<MatchStart>().terroristCount - k).ToString()+".", thisColor);
 						GUI.Label (new Rect (Screen.width - tx (320) + tx ((int)corrections.x) + tx (50), Screen.height / 3 + ty (36) * (10 - k) + ty ((int)corrections.y), tx (300), ty (40)), sortedDataText [0, j].ToString(), thisColor);
 						GUI.Label (new Rect (Screen.width - tx (270) + tx ((int)corrections.x) + tx (50), Screen.height / 3 + ty (36) * (10 - k) + ty ((int)corrections.y), tx (300), ty (40)), "  " + sortedDataText [1, j].ToString(), thisColor);

@@ -88,7 +88,7 @@ public class copter : MonoBehaviour {
         //fire
         timeToFire -= Time.deltaTime;
         if (target != null && timeToFire < 0) {
-            if ( Mathf.Abs( (transform.rotation.eulerAngles.y - angle_y)) < 20 ) { //look at target
+            if ( Mathf.Abs( Mathf.DeltaAngle(transform.rotation.eulerAngles.y, angle_y)) < 20 ) { //look at target
                 if ( Mathf.Abs( (transform.rotation.eulerAngles.x - angle_x) )< 5 ) { //look at 
                     timeToFire = Random.Range(0.01f, 0.1f);
                     // Draws under 0.0102 (about 0.2% of them) are replaced by a 0.1 to 0.2 pause.

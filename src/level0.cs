@@ -151,6 +151,7 @@ public class level0 : MonoBehaviour {
 		// there: base x 5 gives clone x 0.
 		go.transform.position = GameObject.Find("MySoldierBase").transform.position-new Vector3(5,0,0);
 		go.name = "MySoldier";
+		((Component)(go.transform.FindChild("swat_Military_Male_Lod_1"))).renderer.material.mainTexture=(matchIndex>2)?soldierTex:swatTex;
 		// Fixed bone path in the soldier rig. FindChild returns null on a missing name, so
 		// renaming any bone makes this throw.
 		GameObject weapon = (GameObject)((Component)((Component)((Component)((Component)((Component)((Component)((Component)((Component)((Component)((Component)((Component)go.transform.FindChild("Hips")).transform.FindChild("Spine")).transform.FindChild("Spine1")).transform.FindChild("Spine2")).transform.FindChild("RightShoulder")).transform.FindChild("RightArm")).transform.FindChild("RightForeArm")).transform.FindChild("RightHand")).transform.FindChild("RightInHandThumb")).transform.FindChild("RightHandThumb1")).transform.FindChild("RightHandThumb2_End").FindChild("weapon")).gameObject;

@@ -228,6 +228,12 @@ public class MatchTests : Play
     }
 
     [Fact]
+    public void NormalizeVectorDividesByTheLargerOfXAndZ()
+    {
+        Assert.Equal(new Vector3(0.25f, 0.5f, -1), Of<Shooting>("MySoldier").normalizeVector(new Vector3(1, 2, -4)));
+    }
+
+    [Fact]
     public void RecoilLiftsThePlayersAimWithTheMachineGuns()
     {
         StartMatch(("weaponIndex", 1));

@@ -22,6 +22,9 @@ public class MenuTests : Play
         Assert.Equal(0, PlayerPrefs.GetInt("bPlayAsSwat"));
         Assert.Equal(4, PlayerPrefs.GetInt("opponents"));
         Assert.Equal("Soldier_D_1024_alt", GameObject.Find("MySoldier").transform.FindChild("swat_Military_Male_Lod_1").renderer.material.mainTexture.name);
+        // The weapon panel rebuilds the preview, which keeps the chosen skin.
+        Do("wait 30", "tap 200 400", "wait 2");
+        Assert.Equal("Soldier_D_1024_alt", GameObject.Find("MySoldier").transform.FindChild("swat_Military_Male_Lod_1").renderer.material.mainTexture.name);
         Do("wait 30", "tap 200 180");
         Assert.Equal(5, PlayerPrefs.GetInt("opponents"));
     }

@@ -68,6 +68,20 @@ public class SupportTests : Play
     }
 
     [Fact]
+    public void QIsKeptWhileRunningAndThrowsFromACrouch()
+    {
+        StartMatch();
+        StillBots();
+        Do("wait 60", "key D 30", "key Q", "wait 130");
+        Assert.Equal(1f, Control.grenadeCounter);
+        // Crouched, as a bot's driver asks for it, the grenade leaves the soldier's hands.
+        Control.bCrouch = true;
+        Do("wait 2", "key Q", "wait 125");
+        Assert.Equal(0f, Control.grenadeCounter);
+        Assert.InRange(Vector3.Distance(GameObject.Find("Grenade(Clone)").transform.position, Me.transform.position), 0, 5);
+    }
+
+    [Fact]
     public void AMortarChargeDropsThreeGrenadesWhereTheMinimapIsTapped()
     {
         StartMatch();
@@ -77,13 +91,38 @@ public class SupportTests : Play
         Assert.True(Control.bMortar);
         Assert.Equal(0f, Control.mortarCounter);
         Assert.Contains("menu/touchToBomb", Do("screen"));
-        Do("wait 100", "tap 1155 125", "wait 1");
+        // A lone finger on the minimap: the mouse stays where the arming tap left it.
+        Do("wait 100", "touch 1155 125 1", "wait 1");
         GameObject[] grenades = GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name == "Grenade(Clone)").ToArray();
         Assert.Equal(3, grenades.Length);
         Assert.All(grenades, g => Assert.InRange(Vector3.Distance(g.transform.position, new Vector3(20, 70, 40)), 0, 7.1f));
         Assert.Contains("texture menu/point at (1120, 90, 70, 70)", Do("screen"));
         Do("wait 420");
         Assert.Empty(GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name == "Grenade(Clone)"));
+    }
+
+    [Fact]
+    public void OnALargerScreenTheMortarLandsWhereTheMinimapIsTapped()
+    {
+        Do("wait 1");
+        try
+        {
+            Screen.width = 1920;
+            Screen.height = 1200;
+            Engine.LoadLevel("nuke");
+            Do("wait 2");
+            StillBots();
+            Control.killQue2 = 7;
+            Do("wait 100", "tap 1590 1150", "wait 100", "tap 1732 188", "wait 1");
+            GameObject[] grenades = GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name == "Grenade(Clone)").ToArray();
+            Assert.Equal(3, grenades.Length);
+            Assert.All(grenades, g => Assert.InRange(Vector3.Distance(g.transform.position, new Vector3(20, 70, 40)), 0, 7.1f));
+        }
+        finally
+        {
+            Screen.width = 1280;
+            Screen.height = 800;
+        }
     }
 
     [Fact]
@@ -107,6 +146,17 @@ public class SupportTests : Play
             Do("wait 1");
         GameObject hit = GameObject.FindGameObjectsWithTag("Swat").First(s => s.GetComponent<Health>().health < 100);
         Assert.Equal(0f, (100 - hit.GetComponent<Health>().health) % 45f, 2);
+        // Once the copter is gone, its bullets and their sparks go; the template copter's two bullets keep theirs.
+        Object.Destroy(copter);
+        Do("wait 120");
+        Assert.Equal(4, GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.name == "SparksCopter(Clone)"));
+        // A bullet over all of a soldier's hit colliders takes 45 once.
+        GameObject mio = GameObject.Find("Mio");
+        mio.transform.position = new Vector3(30, 0, 50);
+        GameObject bullet = (GameObject)Object.Instantiate(GameObject.Find("Chopper").transform.FindChild("BulltetLeft").gameObject);
+        bullet.transform.position = mio.transform.position + Vector3.up;
+        Do("wait 2");
+        Assert.Equal(55f, mio.GetComponent<Health>().health);
     }
 
     [Fact]

@@ -80,10 +80,14 @@ namespace UnityEngine
 
         static bool Live(Component c) { return !c.destroyed && !c.gameObject.destroyed && !c.marked && !c.gameObject.marked; }
 
-        /// <summary>Calls a message by name, private or public; an exception is logged and the frame goes on.</summary>
         static void Send(MonoBehaviour b, string message, params object[] args)
         {
-            if (!Live(b) || !b.enabled) return;
+            if (Live(b) && b.enabled) Call(b, message, args);
+        }
+
+        /// <summary>Calls a message by name, private or public; an exception is logged and the frame goes on.</summary>
+        static void Call(MonoBehaviour b, string message, params object[] args)
+        {
             MethodInfo m = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (m == null) return;
             try { m.Invoke(b, m.GetParameters().Length == 0 ? null : args); }
@@ -187,6 +191,9 @@ namespace UnityEngine
             if (go.destroyed) return;
             foreach (Transform child in go.transform.children.ToArray()) Remove(child.gameObject);
             if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
+            // OnDestroy goes to the started behaviours of the object as it goes.
+            foreach (Component c in go.components.ToArray())
+                if (c is MonoBehaviour && ((MonoBehaviour)c).started && !c.destroyed) Call((MonoBehaviour)c, "OnDestroy");
             go.destroyed = true;
             foreach (Component c in go.components) c.destroyed = true;
             objects.Remove(go);

@@ -175,6 +175,12 @@ namespace UnityEngine
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
+        /// <summary>The signed difference from current to target along the shorter way round, in -180..180.</summary>
+        public static float DeltaAngle(float current, float target)
+        {
+            float d = (target - current) % 360f;
+            return d > 180f ? d - 360f : d < -180f ? d + 360f : d;
+        }
     }
 
     /// <summary>Seeded, so runs repeat; the host reseeds it for a fresh start.</summary>
